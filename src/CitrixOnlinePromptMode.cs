@@ -1,0 +1,7 @@
+namespace Dazzle.Model {
+    public enum CitrixOnlinePromptMode {
+        FreeTrial,
+        Corporate,
+        NoPrompt
+    }
+}

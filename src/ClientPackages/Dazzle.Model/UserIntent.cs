@@ -1,0 +1,18 @@
+namespace Dazzle.Model
+{
+    /// <remarks>
+    /// Copied from EE
+    /// </remarks>
+    public static class UserIntentUtils
+    {
+        public static bool IsForeground(this UserIntent intent)
+        {
+            return 
+                (intent != UserIntent.Background) &&
+                (intent != UserIntent.Automation) && 
+                (intent != UserIntent.Unknown) &&
+                (intent != UserIntent.Logoff) &&
+                (intent != UserIntent.BackgroundRefreshFTU);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Dazzle.Model {
+    public enum CredChangeStatus {
+        Cancelled,
+        CredsSupplied,
+        NoSupportedAuthMethod,
+    }
+}

@@ -1,0 +1,7 @@
+namespace Dazzle.Model {
+    public enum CredUIMode {
+        Disallow,
+        OnlyIfAppPickerIsOpen,
+        Allow,
+    }
+}

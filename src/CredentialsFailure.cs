@@ -1,0 +1,14 @@
+namespace Dazzle.Model {
+    public enum CredentialsFailure {
+        Cancelled,
+        None,
+        BadCredentials,
+        PasswordExpired,
+        AccountExpired,
+        AccountLockedOut,
+        AccountDisabled,
+        OutsideLogonHours,
+        AuthenticatorError,
+        AuthDomainChanged
+    }
+}

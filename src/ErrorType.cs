@@ -1,0 +1,10 @@
+namespace Dazzle.Model {
+    public enum ErrorType {
+        UnavailableDesktop,
+        SessionLimitExceeded,
+        AppRemoved,
+        NotLicensed,
+        CouldNotConnectToWorkstation,
+        WorkstationInMaintenance
+    }
+}

@@ -1,0 +1,16 @@
+namespace Dazzle.Model
+{
+   public static class SyncActionExtensions
+   {
+      public static bool IsServerChange(this SyncAction action)
+      {
+         return (action == SyncAction.AddToServer || action == SyncAction.RemoveFromServer);
+      }
+
+      public static bool IsLocalChange(this SyncAction action)
+      {
+         return (action == SyncAction.AddToHost || action == SyncAction.RemoveFromHost);
+      }
+
+   }
+}
