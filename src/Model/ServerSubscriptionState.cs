@@ -1,5 +1,17 @@
 namespace Dazzle.Model
 {
+    /// <summary>The subscription state that the server reports; 0 is the unset state.</summary>
+    public enum ServerSubscriptionState
+    {
+        Subscribed = 1,
+        Pending,
+        Approved,
+        Denied,
+        Revoked,
+        RequiresApproval,
+        NotSubscribed
+    }
+
     public static class ServerSubscriptionStateUtils
     {
         public static bool IsSubscribed(this ServerSubscriptionState s)

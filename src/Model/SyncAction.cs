@@ -1,5 +1,14 @@
 namespace Dazzle.Model
 {
+   public enum SyncAction
+   {
+      NoChange,
+      AddToServer,
+      RemoveFromServer,
+      AddToHost,
+      RemoveFromHost
+   }
+
    public static class SyncActionExtensions
    {
       public static bool IsServerChange(this SyncAction action)

@@ -5,6 +5,17 @@ using System.Xml;
 
 namespace Dazzle.Model
 {
+    public enum JobType
+    {
+        None,
+        Install
+    }
+
+    public enum ProgressErrorType
+    {
+        None
+    }
+
     public static class ProgressErrorTypeExtensions
     {
         public static bool IsError(this ProgressErrorType type)

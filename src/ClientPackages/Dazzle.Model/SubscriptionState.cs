@@ -1,5 +1,20 @@
 namespace Dazzle.Model
 {
+    [System.Flags]
+    public enum SubscriptionState
+    {
+        LogicallyGot = 1,
+        UpdateAvailable = 2,
+        UpdateSelected = 4,
+        RequestCancel = 8,
+        NoPlugin = 16,
+        DisabledApp = 32,
+        DisabledProvider = 64,
+        RemovedFromProvider = 128,
+        Adding = 256,
+        Removing = 512
+    }
+
     /// <remarks>
     /// Copied from EE.
     /// </remarks>

@@ -1,5 +1,14 @@
 namespace Dazzle.Model
 {
+    public enum UserIntent
+    {
+        Unknown,
+        Background,
+        Automation,
+        Logoff,
+        BackgroundRefreshFTU
+    }
+
     /// <remarks>
     /// Copied from EE
     /// </remarks>

@@ -3,6 +3,11 @@ using System.Linq;
 
 namespace Dazzle.Model
 {
+    public interface ISubscriptionData
+    {
+        IEnumerable<KeyValuePair<string, IEnumerable<string>>> Items { get; }
+    }
+
     /// <remarks>
     /// Copied from EE
     /// </remarks>
