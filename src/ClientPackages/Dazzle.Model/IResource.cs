@@ -12,7 +12,7 @@ namespace Dazzle.Model
     {
         public static bool IsStateOutOfSync(this IResource resource)
         {
-            return SyncLogic.ResolveRequiredSync(resource.State, resource.ServerState) != InstallerJob.Status.Cancel;
+            return SyncLogic.ResolveRequiredSync(resource.State, resource.ServerState) != SyncAction.NoChange;
         }
     }
 }
