@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Linq;
 using Citrix.DeliveryServices.Clients.AuthManager;
 using Dazzle.Logger;
 using Dazzle.Model.Authentication;
@@ -20,7 +19,7 @@ namespace Dazzle.Model.Tests
         const string StoreUrl = "https://store.example.com/Citrix/Store/";
         const string OtherStoreUrl = "https://other.example.com/Citrix/Store/";
 
-        readonly TraceLines trace = new TraceLines();
+        readonly TraceLines trace = new TraceLines("AuthMan");
 
         public AuthManagerTests()
         {
@@ -263,40 +262,6 @@ namespace Dazzle.Model.Tests
             Assert.Equal(AuthenticationResult.InternalError, exception.AuthenticationResult);
             Assert.Same(inner, exception.InnerException);
             Assert.Contains("logon window closed", exception.Message);
-        }
-
-        /// <summary>Collects the AuthMan trace lines written while a test runs.</summary>
-        sealed class TraceLines : TraceListener
-        {
-            readonly List<string> lines = new List<string>();
-
-            public int Count(string text)
-            {
-                lock (lines)
-                {
-                    return lines.Count(line => line.Contains(text));
-                }
-            }
-
-            public override void Write(string message)
-            {
-            }
-
-            public override void WriteLine(string message)
-            {
-                lock (lines)
-                {
-                    lines.Add(message);
-                }
-            }
-
-            public override void WriteLine(string message, string category)
-            {
-                if (category == "AuthMan")
-                {
-                    WriteLine(message);
-                }
-            }
         }
     }
 }
