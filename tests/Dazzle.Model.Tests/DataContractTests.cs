@@ -1,4 +1,3 @@
-using System;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -63,7 +62,14 @@ namespace Dazzle.Model.Tests
             var copy = new SubscriptionData(data);
             Assert.Equal(new[] { "x", "y" }, copy.GetList("list"));
             Assert.Equal(new[] { "1" }, copy.GetList("value"));
-            Assert.Throws<ArgumentException>(() => copy.SetValue("value", "2"));
+
+            // A value or list set again replaces the one before, in the copy alone.
+            copy.SetValue("value", "2");
+            copy.SetList("list", new[] { "z" });
+            Assert.Equal("2", copy.GetValue("value"));
+            Assert.Equal(new[] { "z" }, copy.GetList("list"));
+            Assert.Equal("1", data.GetValue("value"));
+            Assert.Equal(new[] { "x", "y" }, data.GetList("list"));
         }
     }
 }

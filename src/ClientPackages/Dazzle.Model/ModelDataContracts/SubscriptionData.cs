@@ -39,11 +39,11 @@ namespace Dazzle.Model
         {
             if (value != null)
             {
-                dictionary.Add(key, new string[] { value });
+                dictionary[key] = new string[] { value };
             }
             else
             {
-                dictionary.Add(key, null);
+                dictionary[key] = null;
             }
         }
 
@@ -61,11 +61,11 @@ namespace Dazzle.Model
         {
             if (value != null)
             {
-                dictionary.Add(key, value.ToArray());
+                dictionary[key] = value.ToArray();
             }
             else
             {
-                dictionary.Add(key, null);
+                dictionary[key] = null;
             }
         }
 
