@@ -37,6 +37,8 @@ namespace Dazzle.Model.Tests
 
             Assert.Equal(new FileType("Word", "a", "%1"), new FileType("Word", "b", "%2"));
             Assert.False(new FileType("Word", "a", "%1").Equals(null));
+            Assert.Equal(new FileType(null, "a", "%1"), new FileType(null, "b", "%2"));
+            Assert.NotEqual(new FileType(null, "a", "%1"), new FileType("Word", "a", "%1"));
             Assert.Equal("ctx-1", new InstallerJob { CtxId = "ctx-1" }.ToString());
         }
 

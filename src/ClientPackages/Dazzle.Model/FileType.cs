@@ -34,7 +34,7 @@ namespace Dazzle.Model
             {
                 return false;
             }
-            return Name.Equals(other.Name);
+            return string.Equals(Name, other.Name);
         }
         public override int GetHashCode() => Name?.GetHashCode() ?? 0;
     }
