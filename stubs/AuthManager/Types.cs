@@ -68,10 +68,7 @@ namespace Citrix.DeliveryServices.Clients.AuthManager
 
         public ConnectionResult ReasonForFailure { get; private set; }
     }
-}
 
-namespace Obrotro.DeliveryServices.Clients.AuthManager
-{
     /// <summary>Named by PassthroughClientHelper's using alias; no member of it is used.</summary>
     public class Advapi32
     {

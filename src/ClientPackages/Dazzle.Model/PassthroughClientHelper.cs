@@ -1,5 +1,5 @@
 using System;
-using Advapi32 = Obrotro.DeliveryServices.Clients.AuthManager.Advapi32;
+using Advapi32 = Citrix.DeliveryServices.Clients.AuthManager.Advapi32;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
 using System.Text;
@@ -27,7 +27,7 @@ namespace Dazzle.Model
                 uint currentProcessId = Native.GetCurrentProcessId();
                 uint sessionId;
                 Native.ProcessIdToSessionId(currentProcessId, out sessionId);
-                string subKeyName = string.Format(@"Software\Obrotro\Ica\Session\{0}\Connection", sessionId);
+                string subKeyName = string.Format(@"Software\Citrix\Ica\Session\{0}\Connection", sessionId);
                 using (RegistryKey subKey = Registry.LocalMachine.OpenSubKey(subKeyName))
                 {
                     if (subKey != null)

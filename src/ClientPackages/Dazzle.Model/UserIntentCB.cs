@@ -3,7 +3,7 @@ using Dazzle.Model;
 namespace Dazzle.Model
 {
     /// <summary>
-    /// Obrotro Bridge channel Terminal Service will send back NGS Cookie and a error string.
+    /// Citrix Bridge channel Terminal Service will send back NGS Cookie and a error string.
     /// </summary>
     public class CBMessage
     {
