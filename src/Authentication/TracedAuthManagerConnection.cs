@@ -196,8 +196,7 @@ namespace Dazzle.Model.Authentication {
                 }
             }
 
-            var statusChanged = StatusChanged;
-            statusChanged?.Invoke(this, eventargs);
+            StatusChanged?.Invoke(this, eventargs);
         }
 
         /// <summary>

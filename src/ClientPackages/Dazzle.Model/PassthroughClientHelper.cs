@@ -138,7 +138,7 @@ namespace Dazzle.Model
                     }
 
                     uint lpType = 0;
-                    uint lpcbData = (uint)1024;                    // Ensure buffer is big enough fro max reg value
+                    uint lpcbData = 1024;                          // Ensure buffer is big enough fro max reg value
                     StringBuilder lpData = new StringBuilder(1024);
                     RegQueryValueEx(hkResult, inPropertyName, 0, ref lpType, lpData, ref lpcbData);
                     return lpData.ToString();
